@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+
+
+namespace File.Importer.Utils
+{
+    /// <summary>
+    /// Data table helping methods
+    /// </summary>
+    public static class DataTable
+    {
+        public static System.Data.DataTable FilterColumns(System.Data.DataTable sourceTable)
+        {
+            // A column is kept only if it has an "Export" extended property whose text parses as a
+            // boolean and is true; bool.Parse throws FormatException on any other text, such as
+            // "1" or "yes".
+            string[] columnNames = sourceTable.Columns.Cast<DataColumn>()
+                .Where(x => x.ExtendedProperties.ContainsKey("Export") && bool.Parse(x.ExtendedProperties["Export"].ToString()))
+                .Select(x => x.ColumnName)
+                .ToArray();
+            // The view applies its sort and filter, and passing false keeps duplicate rows. If no
+            // column is marked, the array is empty.
+            System.Data.DataTable newTable = sourceTable.DefaultView.ToTable(sourceTable.TableName, false, columnNames);
+            return newTable;
+        }
+
+        public static List<System.Data.DataTable> FilterColumns(List<System.Data.DataTable> sourceTables)
+        {
+            List<System.Data.DataTable> newTables = new List<System.Data.DataTable>(sourceTables.Count);
+            // Output keeps the input order, one trimmed table per source table.
+            foreach (System.Data.DataTable sourceTable in sourceTables)
+                newTables.Add(FilterColumns(sourceTable));
+
+            return newTables;
+        }
+    }
+}
