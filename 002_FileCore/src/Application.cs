@@ -1,5 +1,5 @@
 using Drametix.Common;
-using Drametix.Common.Net;
+using Drametix;
 using System;
 using System.Globalization;
 
@@ -184,7 +184,7 @@ namespace File.Core
 		/// Gets or sets the indicator of the proxy settings.
 		/// </summary>
 		/// <value>The indicator of the proxy settings.</value>
-		public static DrametixProxy ProxySettings { get; set; } = new DrametixProxy();
+		public static CustomWebProxy ProxySettings { get; set; } = new CustomWebProxy();
 
 		/// <summary>
 		/// Gets or sets the update settings.

@@ -111,7 +111,7 @@ namespace ImportTool
             File.Core.Application.WizardAtStartUp = config.Configs["General"].GetBoolean("WizardAtStartUp", false);
 
             //Proxy info
-            File.Core.Application.ProxySettings = new Drametix.Common.Net.DrametixProxy(config.Configs["Proxy"].Get("Url", ""), config.Configs["Proxy"].GetInt("Port", 80));
+            File.Core.Application.ProxySettings = new Drametix.CustomWebProxy(config.Configs["Proxy"].Get("Url", ""), config.Configs["Proxy"].GetInt("Port", 80));
             File.Core.Application.ProxySettings.UseProxy = config.Configs["Proxy"].GetBoolean("UseProxy", false);
             File.Core.Application.ProxySettings.UseCredential = config.Configs["Proxy"].GetBoolean("UseCredential", false);
             File.Core.Application.ProxySettings.SetProxyCredential(config.Configs["Proxy"].Get("Username", ""), config.Configs["Proxy"].Get("Password", ""), File.Core.Application.ProxySettings.UseCredential);
