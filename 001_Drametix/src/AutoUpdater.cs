@@ -144,7 +144,7 @@ namespace Drametix
 
         private static void backgroundWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            OnUpdateProgress(10);
+            OnUpdateProgress(e.ProgressPercentage);
         }
 
         /// <summary>
