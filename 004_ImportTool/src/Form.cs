@@ -805,7 +805,7 @@ namespace ImportTool
         {
             switch (error.Type)
             {
-                case ErrorType.Info:
+                case ErrorType.Progress:
                     LogProgress(error.Message);
                     Log.Info(error.Message);
                     break;
@@ -815,7 +815,7 @@ namespace ImportTool
                     errorList.Add(error);
                     Log.Error(string.Format("Error: {0}; SubError: {1}", error.Message, error.SubMessage));
                     break;
-                case ErrorType.Success:
+                case ErrorType.Informational:
                     Log.Info(error.Message);
                     break;
             }
@@ -1380,7 +1380,7 @@ namespace ImportTool
                     {
                         // Only AGS importers take a layer and unit standard. The cast to the
                         // GeODin unit enum relies on the form's value using the same numbering.
-                        if (project.FileImporter.Type == ImportType.AGS31 || project.FileImporter.Type == ImportType.AGS4)
+                        if (project.FileImporter.Type == ImportType.AGS3 || project.FileImporter.Type == ImportType.AGS4)
                         {
                             ((AGSFileImporter)project.FileImporter).LayerStandard = standardForm.SoilClassificationStandard;
                             ((AGSFileImporter)project.FileImporter).UnitStandard = (GeODinHelper.UnitStandard)standardForm.UnitStandard;
@@ -1542,7 +1542,7 @@ namespace ImportTool
                     bool success =  true;
                     // This is an assignment. The initial true is always overwritten by the export
                     // result.
-                    if (success = project.FileImporter.Export(ExportType.GeODin3To4, filePath))
+                    if (success = project.FileImporter.Export(ExportType.AGS4, filePath))
                         splashForm.Status_Text("Data successfully exported!");
 
                     NotifyForErrors(success);

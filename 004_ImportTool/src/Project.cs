@@ -216,6 +216,7 @@ namespace ImportTool
                 
 
                 this.IsNew = false;
+                this.projectFilePath = savePath;
 
                 this.OnProjectChange();
                 this.OnProjectSave();

@@ -16,6 +16,9 @@ namespace ImportTool
 
         // default configurations
         private static IniConfigSource defaultConfig;
+
+        // file of the default configurations
+        private static string defaultFilePath;
         
         // Current custom settings 
         private static IniConfigSource customConfig;
@@ -70,7 +73,10 @@ namespace ImportTool
                 customConfig = new IniConfigSource(sr);
                 customConfig.ExpandKeyValues();
                 if (isDefault)
+                {
                     defaultConfig = customConfig;
+                    defaultFilePath = filePath;
+                }
                 SetApplicationSettings(customConfig);
             }
         }
@@ -88,8 +94,8 @@ namespace ImportTool
         /// </summary>
         public static void LoadDefaultSettings()
         {
-            customConfig = defaultConfig;
-            SetApplicationSettings(defaultConfig);
+            // Read again, since SaveSettings changes the loaded default configuration in place.
+            LoadSettings(defaultFilePath, true);
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Drametix.GeODin.Data;
+using static Drametix.GeODin.Data;
 using System.Data.Common;
 using System.Data;
 using Drametix.Logger;

@@ -2,7 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Data;
 using System.Data.Common;
-using Drametix.Data;
+using static Drametix.GeODin.Data;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
@@ -188,7 +188,7 @@ namespace Drametix.GeODin
                     // filled in.
                     columns.Add(new TableColumnInfo(Convert.ToString(reader["TAB_DESC"]),
                         Convert.ToString(reader["FIELD_NAME"]), Convert.ToInt32(reader["FIELD_LEN"]), Convert.ToInt32(reader["FIELD_CNT"]),
-                        new UnitFormat(Regex.Match(Convert.ToString(reader["FIELD_UNIT"]), unitRegex).Groups[unitStandard == GeODinHelper.UnitStandard.SI ? 2 : 3].Value,
+                        new UnitFormat(Regex.Match(Convert.ToString(reader["FIELD_UNIT"]), unitRegex).Groups[unitStandard == GeODinHelper.UnitStandard.Metric ? 2 : 3].Value,
                         Convert.ToInt32(reader["FIELD_DEC"])), Convert.ToString(reader["FIELD_LONG"]), Convert.ToString(reader["GRP_NAME"]),
                         Convert.ToString(reader["FIELD_GRP"]), Convert.ToString(reader["FIELD_TYPE"])));
                 }
@@ -208,7 +208,7 @@ namespace Drametix.GeODin
                     // The match is exact and case-sensitive. Schema positions 0, 1 and 2 are used
                     // as name, sort number and size.
                     if (coords.Contains(Convert.ToString(reader[0])))
-                        columns.Add(new TableColumnInfo(Convert.ToString(reader[0]), Convert.ToString(reader[0]), Convert.ToInt32(reader[2]), Convert.ToInt32(reader[1]), new UnitFormat(unitStandard == GeODinHelper.UnitStandard.SI ? "m" : "ft", 2)));
+                        columns.Add(new TableColumnInfo(Convert.ToString(reader[0]), Convert.ToString(reader[0]), Convert.ToInt32(reader[2]), Convert.ToInt32(reader[1]), new UnitFormat(unitStandard == GeODinHelper.UnitStandard.Metric ? "m" : "ft", 2)));
                     else
                         columns.Add(new TableColumnInfo(Convert.ToString(reader[0]), Convert.ToString(reader[0]), Convert.ToInt32(reader[2]), Convert.ToInt32(reader[1]), null));
                 }

@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
-using File.Core.Utils;
+using Drametix.Common;
 using File.Exporter;
 using File.Importer;
 using File.Importer.Import;
@@ -49,7 +49,7 @@ namespace Merge
                     if (Regex.IsMatch(argsJoined, @"\/out\:\s*([^\/]*)"))
                     {
                         outFile = Regex.Match(argsJoined, @"\/out\:\s*([^\/]*)").Groups[1].Value.Trim();
-                        outFile = File.Core.Utils.File.ResolveRelativePath(outFile);
+                        outFile = Drametix.Common.File.ResolveRelativePath(outFile);
                     }
                     if (Regex.IsMatch(argsJoined, @"\/files\:\s*([^\/]*)"))
                     {

@@ -337,7 +337,7 @@ namespace ImportTool.Forms
                 {
                     // The importer is built from the first file; every file is kept in
                     // ProjectFiles.
-                    project.FileImporter = File.Importer.FileImporter.GetFileImporter(File.Importer.ImportType.Merge_AGS4, fileNames[0]);
+                    project.FileImporter = File.Importer.FileImporter.GetFileImporter(File.Importer.ImportType.AGS4, fileNames[0]);
                     project.ProjectFiles = fileNames;
                     e.Cancel = false;
                 }

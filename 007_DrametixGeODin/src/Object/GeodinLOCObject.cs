@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Drametix.GeODin.Data;
+using static Drametix.GeODin.Data;
 using System.Data.Common;
 using Drametix.Logger;
 
@@ -270,9 +270,9 @@ namespace Drametix.GeODin.Object
                     "(PRJ_ID, LOCID, LOCTYPE, INVID, OPT_PARAM, XCOORD, YCOORD, ZCOORDB, ZCOORDE, SHORTNAME, LONGNAME, PHYSFILE, LOCKINFO) VALUES " +
                     "(@PRJ_ID, @LOCID, @LOCTYPE, @INVID, @OPT_PARAM, @XCOORD, @YCOORD, @ZCOORDB, @ZCOORDE, @SHORTNAME, @LONGNAME, @PHYSFILE, @LOCKINFO)");
 
-                // The new LOCID is used exactly as GetMaxLOCID returns it, with no increment here.
-                // Two concurrent inserts for the same project can read the same value.
-                short locid = GeODinHelper.GetMaxLOCID(PRJ_ID);
+                // The new LOCID is one above the project's current maximum, so the first location
+                // gets 1. Two concurrent inserts for the same project can read the same value.
+                short locid = (short)(GeODinHelper.GetMaxLOCID(PRJ_ID) + 1);
                 // The INVID is derived from the project, the new LOCID and the type. Any INVID
                 // already set on the object is ignored on insert.
                 string invid = GeODinHelper.GetINVID(PRJ_ID, locid, LOCTYPE, 0);

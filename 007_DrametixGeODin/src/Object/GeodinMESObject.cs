@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Drametix.GeODin.Data;
+using static Drametix.GeODin.Data;
 using System.Data.Common;
 using Drametix.Logger;
 

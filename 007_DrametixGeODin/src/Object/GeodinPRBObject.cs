@@ -254,9 +254,9 @@ namespace Drametix.GeODin.Object
             if (RECID == null)
             {
                 cmd = Data.DataSource.CreateCommand("INSERT INTO #GEODIN_LOC_PRBREG (PRJ_ID, LOCID, RECID, INVID, INVZBEG, INVZEND, INVNAME) VALUES (@PRJ_ID, @LOCID, @RECID, @INVID, @INVZBEG, @INVZEND, @INVNAME)");
-                // The INVID is derived from the record number, so both must come from the same
-                // value.
-                recid = GeODinHelper.GetMaxRECID("GEODIN_LOC_PRBREG", PRJ_ID, LOCID.Value);
+                // The new RECID is one above the location's current maximum. The INVID is derived
+                // from the record number, so both must come from the same value.
+                recid = (short)(GeODinHelper.GetMaxRECID("GEODIN_LOC_PRBREG", PRJ_ID, LOCID.Value) + 1);
                 invID = GeODinHelper.GetINVID(PRJ_ID, LOCID.Value, locType, recid);
 
                 Data.DataSource.AddParameter(cmd, "PRJ_ID", PRJ_ID);

@@ -67,6 +67,7 @@ namespace Drametix.Windows.Forms
             Controls.Add(messageLabel);
             Controls.Add(detailsTextBox);
             Controls.Add(okButton);
+            ActiveControl = okButton;
             AcceptButton = okButton;
             CancelButton = okButton;
             MinimizeBox = false;
