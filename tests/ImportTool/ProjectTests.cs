@@ -20,6 +20,7 @@ namespace Tests.ImportTool
             Directory.CreateDirectory(Path.GetDirectoryName(file));
 
             project.Save(file);
+            Assert.Equal(file, project.ProjectFilePath);
             var loaded = new global::ImportTool.Project();
             loaded.Load(file);
 
