@@ -1175,6 +1175,7 @@ namespace ImportTool
             splashForm = new SplashFrame(false);
             ShowWindow(splashForm);
 
+            ClearData();
 
             #region Thread
             workingThread = new Thread(delegate()
