@@ -346,20 +346,7 @@ namespace Drametix.Data
     /// <returns></returns>
     public object ExecuteScalar(DbCommand command)
     {
-      bool open = command.Connection.State == ConnectionState.Open;
-
-      if (!open)
-        command.Connection.Open();
-
-      try
-      {
-        return command.ExecuteScalar();
-      }
-      finally
-      {
-        if (!open)
-          command.Connection.Close();
-      }
+      return Execute(command, x => x.ExecuteScalar());
     }
 
     /// <summary>
@@ -370,6 +357,14 @@ namespace Drametix.Data
     /// <returns></returns>
     public int ExecuteNonQuery(DbCommand command)
     {
+      return Execute(command, x => x.ExecuteNonQuery());
+    }
+
+    /// <summary>
+    /// Runs the command through execute; a closed connection is opened for the call only.
+    /// </summary>
+    private static T Execute<T>(DbCommand command, Func<DbCommand, T> execute)
+    {
       bool open = command.Connection.State == ConnectionState.Open;
 
       if (!open)
@@ -377,7 +372,7 @@ namespace Drametix.Data
 
       try
       {
-        return command.ExecuteNonQuery();
+        return execute(command);
       }
       finally
       {
