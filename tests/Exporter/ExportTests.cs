@@ -84,6 +84,11 @@ namespace Tests.Exporter
             DataTable loca = Import(path).SourceTables["LOCA"];
             Assert.Equal(new[] { "LOCA_ID", "LOCA_NATE", "LOCA_NATN", "LOCA_FDEP", "LOCA_REM" }, loca.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal("10.00", loca.Rows[0]["LOCA_FDEP"]);
+
+            // A group without any exported column keeps none of them.
+            foreach (DataColumn column in source.SourceTables["PROJ"].Columns)
+                column.ExtendedProperties["Export"] = "False";
+            Assert.Empty(File.Importer.Utils.DataTable.FilterColumns(source.SourceTables["PROJ"]).Columns);
         }
 
         [Fact]

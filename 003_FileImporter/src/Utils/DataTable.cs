@@ -21,8 +21,8 @@ namespace File.Importer.Utils
                 .Select(x => x.ColumnName)
                 .ToArray();
             // The view applies its sort and filter, and passing false keeps duplicate rows. If no
-            // column is marked, the array is empty.
-            System.Data.DataTable newTable = sourceTable.DefaultView.ToTable(sourceTable.TableName, false, columnNames);
+            // column is marked, the table has no columns (the view would copy them all).
+            System.Data.DataTable newTable = columnNames.Length == 0 ? new System.Data.DataTable(sourceTable.TableName) : sourceTable.DefaultView.ToTable(sourceTable.TableName, false, columnNames);
             return newTable;
         }
 
