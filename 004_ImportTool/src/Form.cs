@@ -993,6 +993,7 @@ namespace ImportTool
         {
             AboutBox a = new AboutBox();
             a.ShowDialog(this);
+            a.Dispose();
         }
 
         private void closeBackstageViewButtonItem_ItemClick(object sender, DevExpress.XtraBars.Ribbon.BackstageViewItemEventArgs e)
@@ -1367,6 +1368,7 @@ namespace ImportTool
                 var standardForm = new GeODinExportForm();
                 if (DialogResult.OK != standardForm.ShowDialog(this))
                 {
+                    standardForm.Dispose();
                     ShowAlertMessage("Export aborted", "Export to GeODin database aborted by user!");
                 }
                 else
@@ -1386,6 +1388,8 @@ namespace ImportTool
                             ((AGSFileImporter)project.FileImporter).LayerStandard = standardForm.SoilClassificationStandard;
                             ((AGSFileImporter)project.FileImporter).UnitStandard = (GeODinHelper.UnitStandard)standardForm.UnitStandard;
                         }
+                        // The dialog is released on the window's thread once its values are read.
+                        BeginInvoke(new MethodInvoker(standardForm.Dispose));
 
                         // Success needs both the export result and IsValid, so an importer made
                         // invalid during export is reported as failed even if a file was written.
@@ -1738,12 +1742,14 @@ namespace ImportTool
         {
             OptionsForm options = new OptionsForm();
             options.ShowDialog(this);
+            options.Dispose();
         }
 
         private void aboutBackstageViewButtonItem_ItemClick(object sender, DevExpress.XtraBars.Ribbon.BackstageViewItemEventArgs e)
         {
             AboutBox a = new AboutBox();
             a.ShowDialog(this); ;
+            a.Dispose();
         }
 
         private void updateBackstageViewButtonItem_ItemClick(object sender, DevExpress.XtraBars.Ribbon.BackstageViewItemEventArgs e)

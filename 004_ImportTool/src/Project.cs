@@ -161,12 +161,13 @@ namespace ImportTool
                     {
 
                         BinaryFormatter bf = new BinaryFormatter();
+                        bf.Binder = new ProjectBinder();
                         Project project = (Project)bf.Deserialize(cryptoStream);
-                        this.projectFilePath = filePath;
-                        this.Title = project.Title;
                         this.fileImporter = File.Importer.FileImporter.GetFileImporter(project.FileImporter.Type);
                         this.fileImporter.ProjectID = project.FileImporter.ProjectID;
                         this.fileImporter.SourceTables = project.fileImporter.SourceTables;
+                        this.projectFilePath = filePath;
+                        this.Title = project.Title;
                         this.IsNew = false;
                         this.createDate = project.CreateDate;
                         this.modifiedDate = project.modifiedDate;
@@ -268,6 +269,25 @@ namespace ImportTool
         {
             if (this.FileImporter != null)
                 this.FileImporter.Dispose();
+        }
+
+        /// <summary>
+        /// Lets the formatter create only the types that a project file holds.
+        /// </summary>
+        private sealed class ProjectBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            private static readonly Type[] types = { typeof(Project), typeof(File.Importer.Import.AGS3), typeof(File.Importer.Import.AGS4), typeof(File.Core.Data.Table),
+                typeof(ImportType), typeof(LayerStandard), typeof(Drametix.GeODin.GeODinHelper.UnitStandard), typeof(Version),
+                typeof(System.Collections.Generic.Dictionary<string, File.Core.Data.Table>), typeof(System.Collections.Generic.KeyValuePair<string, File.Core.Data.Table>),
+                System.Collections.Generic.EqualityComparer<string>.Default.GetType() };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+                if (Array.IndexOf(types, type) < 0)
+                    throw new System.Runtime.Serialization.SerializationException(string.Format("A project file holds no {0}.", typeName));
+                return type;
+            }
         }
     }
   

@@ -74,7 +74,9 @@ namespace ImportTool
                 customConfig.ExpandKeyValues();
                 if (isDefault)
                 {
-                    defaultConfig = customConfig;
+                    // A copy of its own, which SaveSettings does not change.
+                    defaultConfig = new IniConfigSource(new StringReader(System.IO.File.ReadAllText(filePath)));
+                    defaultConfig.ExpandKeyValues();
                     defaultFilePath = filePath;
                 }
                 SetApplicationSettings(customConfig);
@@ -94,7 +96,7 @@ namespace ImportTool
         /// </summary>
         public static void LoadDefaultSettings()
         {
-            // Read again, since SaveSettings changes the loaded default configuration in place.
+            // Read again, so the custom settings that SaveSettings changes start as a copy of the defaults.
             LoadSettings(defaultFilePath, true);
         }
 

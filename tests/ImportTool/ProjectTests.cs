@@ -31,6 +31,21 @@ namespace Tests.ImportTool
             Assert.Equal(importer.SourceTables.Keys.OrderBy(k => k), loaded.FileImporter.SourceTables.Keys.OrderBy(k => k));
             Assert.Equal(2, loaded.FileImporter.SourceTables["LOCA"].Rows.Count);
             Assert.Equal("BH2", loaded.FileImporter.SourceTables["LOCA"].Rows[1]["LOCA_ID"]);
+
+            // A file that holds a type of no project is not read; its error box is closed here.
+            project.FileImporter = new ForeignImporter();
+            project.Save(file);
+            var refused = new global::ImportTool.Project();
+            var closer = new System.Threading.Timer(_ => { foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray()) form.BeginInvoke((Action)form.Close); }, null, 500, 500);
+            refused.Load(file);
+            closer.Dispose();
+            Assert.Null(refused.FileImporter);
+            Assert.True(refused.IsNew);
+        }
+
+        [Serializable]
+        private class ForeignImporter : AGS4
+        {
         }
     }
 }

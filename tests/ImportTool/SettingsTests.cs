@@ -30,6 +30,7 @@ namespace Tests.ImportTool
             Application.ProxySettings.Port = 3128;
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             global::ImportTool.Settings.SaveSettings(folder);
+            Assert.Equal("true", global::ImportTool.Settings.DefaultConfig.Configs["General"].Get("WizardAtStartUp", ""));
             global::ImportTool.Settings.LoadSettings(Path.Combine(folder, "ImportTool.ini"), false);
 
             Assert.False(Application.WizardAtStartUp);

@@ -41,10 +41,17 @@ namespace ImportTool.Controls
             bool bValid = true;
             // All three error texts are cleared first, so a message from an earlier run is gone
             // once its field passes or its checkbox is unchecked.
-            proxyUrlTextEdit.ErrorText = proxyUsernameTextEdit.ErrorText = proxyPasswordTextEdit.ErrorText = "";
+            proxyUrlTextEdit.ErrorText = proxyUsernameTextEdit.ErrorText = proxyPasswordTextEdit.ErrorText = proxyPortTextEdit.ErrorText = "";
 
-            // With the proxy off, every entry passes, even empty ones. The port is never checked
-            // here.
+            // The port is saved with the proxy on or off, so it must always be a valid port.
+            int port;
+            if (!int.TryParse(this.proxyPortTextEdit.Text.Trim(), out port) || port < 1 || port > 65535)
+            {
+                bValid = false;
+                this.proxyPortTextEdit.ErrorText = "Enter a port from 1 to 65535";
+            }
+
+            // With the proxy off, every other entry passes, even empty ones.
             if (this.useProxyCheckEdit.Checked)
             {
                 // if using proxy and entered url is null or empty then invalid
@@ -59,10 +66,9 @@ namespace ImportTool.Controls
                 // credential" are checked.
                 if (this.proxyUseCredentialCheckEdit.Checked)
                 {
-                    // A value of only spaces passes here, but SaveSettings trims it down to an
-                    // empty string.
+                    // SaveSettings trims the username, so a value of only spaces is empty too.
                     if (this.proxyUsernameTextEdit.EditValue == null ||
-                        this.proxyUsernameTextEdit.EditValue.ToString() == "")
+                        this.proxyUsernameTextEdit.EditValue.ToString().Trim() == "")
                     {
                         bValid = false;
                         this.proxyUsernameTextEdit.ErrorText = "Enter valid username or uncheck 'Use credential'";
@@ -102,14 +108,14 @@ namespace ImportTool.Controls
         private void ProxySettingsControl_SaveSettings()
         {
             File.Core.Application.ProxySettings.UseProxy = this.useProxyCheckEdit.Checked;
-            // The saved values are trimmed, while LoadSettings writes them back unchanged.
+            // The saved values but the password are trimmed, while LoadSettings writes them back unchanged.
             File.Core.Application.ProxySettings.Url = this.proxyUrlTextEdit.Text.Trim();
-            // Throws if the port box holds no digits. The designer sets a numeric "d" mask, with
+            // ValidateSettings has checked the port. The designer sets a numeric "d" mask, with
             // "80" as both the start value and the null text.
             File.Core.Application.ProxySettings.Port = int.Parse(this.proxyPortTextEdit.Text.Trim());
             File.Core.Application.ProxySettings.UseCredential = this.proxyUseCredentialCheckEdit.Checked;
             File.Core.Application.ProxySettings.Username = this.proxyUsernameTextEdit.Text.Trim();
-            File.Core.Application.ProxySettings.Password = this.proxyPasswordTextEdit.Text.Trim();
+            File.Core.Application.ProxySettings.Password = this.proxyPasswordTextEdit.Text;
         }
 
         /// <summary>

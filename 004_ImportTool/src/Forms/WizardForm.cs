@@ -270,7 +270,10 @@ namespace ImportTool.Forms
 
             if (e.PrevPage == projectPage && e.Direction == Direction.Forward)
             {
-                // A project loaded from file needs no import step.
+                // A project loaded from file needs no import step; choosing a new project drops a file
+                // picked before.
+                if ((bool)projectRadioGroup.EditValue)
+                    project.IsNew = true;
                 if (!project.IsNew)
                     e.Page = completionWizardPage;
             }
@@ -287,12 +290,8 @@ namespace ImportTool.Forms
             }
             if (e.PrevPage == importerPage && e.Direction == Direction.Backward)
             {
-                // With no file picked, Back goes to the operation page instead of the merge page
-                // listed before it.
-                if (importerPage.Tag == null || !(bool)importerPage.Tag)
-                {
-                    e.Page = actionPage;
-                }
+                // Back goes to the operation page instead of the merge page listed before it.
+                e.Page = actionPage;
             }
 
             if (e.PrevPage == actionPage && e.Direction == Direction.Forward)
@@ -343,6 +342,16 @@ namespace ImportTool.Forms
                 }
 
                 e.Page = completionWizardPage;
+            }
+
+            if (e.PrevPage == completionWizardPage && e.Direction == Direction.Backward)
+            {
+                // Back goes to the page that led here: the project page for a project file, the
+                // merge page for a merge.
+                if (!project.IsNew)
+                    e.Page = projectPage;
+                else if (actionRadioGroup.SelectedIndex == 1)
+                    e.Page = mergePage;
             }
         }
 

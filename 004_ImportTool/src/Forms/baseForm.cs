@@ -21,9 +21,14 @@ namespace ImportTool.Forms
             UserLookAndFeel.Default.SetSkinStyle(File.Core.Application.Skin);
 
             string iconPath = Drametix.Common.File.ResolveRelativePath(File.Core.Application.Path, File.Core.Application.Icon);
-            // A missing icon file leaves the default form icon instead of throwing.
+            // A missing icon file leaves the default form icon instead of throwing. The form's own
+            // icon is released with the form.
             if (System.IO.File.Exists(iconPath))
-                Icon = new Icon(iconPath);
+            {
+                Icon icon = new Icon(iconPath);
+                Icon = icon;
+                Disposed += delegate { icon.Dispose(); };
+            }
         }
 
         protected override void Dispose(bool disposing)
