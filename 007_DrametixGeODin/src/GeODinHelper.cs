@@ -102,11 +102,12 @@ namespace Drametix.GeODin
         /// <summary>
         /// Inserts the row and computes its SMPID inside one statement, so the number is taken from
         /// the table at insert time rather than from an earlier read. Example: recordNumber 0 and
-        /// current maximum 150 give SMPID 151. Returns false and a null record on any exception.
+        /// current maximum 150 give SMPID 151; an empty table counts as maximum 0. Returns false and
+        /// a null record on any exception.
         /// </summary>
         public static bool ReserveSMPID(int recordNumber, string INVID, string INV_TYPE, string DAT_TYPE, out GeodinMESObject reservedRecord)
         {
-            const string INSERT_COMMAND = "INSERT INTO #GEODIN_MES_MESREG (SMPID, INVID, SMPNAME, SMPDATE, SMPTIME, INV_TYPE, DAT_TYPE) SELECT MAX(SMPID)+{0}, @INVID, @SMPNAME, @SMPDATE, @SMPTIME, @INV_TYPE, @DAT_TYPE FROM #GEODIN_MES_MESREG";
+            const string INSERT_COMMAND = "INSERT INTO #GEODIN_MES_MESREG (SMPID, INVID, SMPNAME, SMPDATE, SMPTIME, INV_TYPE, DAT_TYPE) SELECT IIF(MAX(SMPID) IS NULL, 0, MAX(SMPID))+{0}, @INVID, @SMPNAME, @SMPDATE, @SMPTIME, @INV_TYPE, @DAT_TYPE FROM #GEODIN_MES_MESREG";
 
             // Shifts by one so recordNumber 0 yields the current maximum plus one.
             recordNumber++;
@@ -281,9 +282,10 @@ namespace Drametix.GeODin
             {
                 while (r.Read())
                 {
-                    // Add throws on a duplicate name, including a field already present in the
-                    // fixed units or listed under several matching TAB_DESC values.
-                    unitsDictionary.Add(r[0].ToString(), new UnitFormat(Regex.Match(r[2].ToString(), formatRegEx).Groups[unitStandard == UnitStandard.Metric ? 2 : 3].Value, int.Parse(r[1].ToString())));
+                    // Fixed units take precedence over the structure rows, and of a field listed
+                    // under several matching TAB_DESC values the first row is used.
+                    if (!unitsDictionary.ContainsKey(r[0].ToString()))
+                        unitsDictionary.Add(r[0].ToString(), new UnitFormat(Regex.Match(r[2].ToString(), formatRegEx).Groups[unitStandard == UnitStandard.Metric ? 2 : 3].Value, int.Parse(r[1].ToString())));
                 }
             }
 

@@ -102,8 +102,7 @@ namespace Drametix.GeODin
         /// </summary>
 		public Project()
         {
-            // Every new instance gets a generated id. Because of this, Store() sees a non-empty
-            // PRJ_ID and takes the update path unless PRJ_ID is cleared first.
+            // Every new instance gets a generated id; Store() inserts the project under it.
             this.PRJ_ID = GeODinHelper.GenerateUniqueProjectId();
             this.PRJ_OPT = 0;
             // Defaults to type "P" with option 0. The two-argument constructor runs this first and
@@ -161,16 +160,17 @@ namespace Drametix.GeODin
                         Project LOCPRMGRObject = new Project();
                         LOCPRMGRObject.Read(dbReader);
 
-                        // A duplicate PRJ_ID throws ArgumentException. The catch then stops the
-                        // loop, so the result holds only the rows read before that point.
+                        // A duplicate PRJ_ID throws ArgumentException, which the catch logs and
+                        // passes on.
                         result.Add(LOCPRMGRObject.PRJ_ID, LOCPRMGRObject);
                     }
                 }
                 catch(Exception ex)
                 {
-                    // Read errors are logged and swallowed. The caller may get a partial or empty
-                    // dictionary with no indication of failure.
+                    // Read errors are logged and passed on, so the caller never gets a partial
+                    // dictionary.
                     Log.Error(typeof(Project), "Error occurred while trying to load project from database.", ex);
+                    throw;
                 }
             }
 
@@ -195,10 +195,13 @@ namespace Drametix.GeODin
         /// </summary>
         public bool Store()
         {
-            // Only a null or empty PRJ_ID triggers an insert, using a newly generated id.
-            if (string.IsNullOrEmpty(PRJ_ID))
+            // A PRJ_ID that no row has yet, as a new instance's, is inserted as it is; a null or empty
+            // one is inserted under a newly generated id.
+            DbCommand find = DataSource.CreateCommand("SELECT COUNT(*) FROM #LOCPRMGR WHERE PRJ_ID=@PRJ_ID");
+            DataSource.AddParameter(find, "PRJ_ID", PRJ_ID);
+            if (string.IsNullOrEmpty(PRJ_ID) || Convert.ToInt32(DataSource.ExecuteScalar(find)) == 0)
             {
-                string projectID = GeODinHelper.GenerateUniqueProjectId();
+                string projectID = string.IsNullOrEmpty(PRJ_ID) ? GeODinHelper.GenerateUniqueProjectId() : PRJ_ID;
                 DbCommand cmd = DataSource.CreateCommand("INSERT INTO #LOCPRMGR (PRJ_ID, PRJ_NAME, PRJ_ALIAS, PRJ_TYPE, PRJ_OPT, PRJ_USER, PRJ_DATE, PRJ_PATH) " +
                     "VALUES (@PRJ_ID, @PRJ_NAME, @PRJ_ALIAS, @PRJ_TYPE, @PRJ_OPT, @PRJ_USER, @PRJ_DATE, @PRJ_PATH)");
 
@@ -228,8 +231,7 @@ namespace Drametix.GeODin
             }
             else
             {
-                 // If no row has this PRJ_ID, nothing is written and true is still returned. A
-                 // project built with the constructor therefore needs an insert path of its own.
+                 // A row with this PRJ_ID exists, so the update writes it.
                  DbCommand cmd = DataSource.CreateCommand("UPDATE #LOCPRMGR SET " +
                     "PRJ_NAME=@PRJ_NAME, PRJ_ALIAS=@PRJ_ALIAS, PRJ_TYPE=@PRJ_TYPE, PRJ_OPT=@PRJ_OPT, PRJ_USER=@PRJ_USER, PRJ_DATE=@PRJ_DATE, PRJ_PATH=@PRJ_PATH WHERE PRJ_ID=@PRJ_ID");
 

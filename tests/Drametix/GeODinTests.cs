@@ -50,14 +50,32 @@ namespace Tests.Drametix
         }
 
         [Fact]
+        public void ProjectFromTheConstructorIsInsertedUnderItsIdThenUpdated()
+        {
+            var project = new Project(64, "P") { PRJ_NAME = "New" };
+            string id = project.PRJ_ID;
+            Assert.True(project.Store());
+            project.PRJ_NAME = "Renamed";
+            Assert.True(project.Store());
+            Assert.Equal("Renamed", Project.Load().Values.Single(p => p.PRJ_ID == id).PRJ_NAME);
+        }
+
+        [Fact]
         public void ReserveSMPIDGivesConsecutiveNumbers()
         {
-            Assert.True(new GeodinMESObject { INVID = "X", SMPNAME = "first", INV_TYPE = "BSG", DAT_TYPE = "MES" }.Store());
-
+            // The first reservation finds the register empty.
             Assert.True(GeODinHelper.ReserveSMPID(0, "X", "BSG", "MES", out GeodinMESObject a));
+            Assert.True(new GeodinMESObject { INVID = "X", SMPNAME = "second", INV_TYPE = "BSG", DAT_TYPE = "MES" }.Store());
             Assert.True(GeODinHelper.ReserveSMPID(0, "X", "BSG", "MES", out GeodinMESObject b));
-            Assert.Equal(2, a.SMPID);
+            Assert.Equal(1, a.SMPID);
             Assert.Equal(3, b.SMPID);
+        }
+
+        [Fact]
+        public void MeasurementWithoutDateIsLoaded()
+        {
+            Data.DataSource.ExecuteNonQuery(Data.DataSource.CreateCommand("INSERT INTO GEODIN_MES_MESREG (SMPID, INVID, SMPNAME, INV_TYPE, DAT_TYPE) VALUES (1, 'X', 'undated', 'BSG', 'MES')"));
+            Assert.Null(GeodinMESObject.LoadBySMPNAME("undated").SMPDATE);
         }
 
         [Fact]
@@ -75,6 +93,15 @@ namespace Tests.Drametix
 
             TableColumnInfo column = TableColumnInfo.GetTableColumns("GEODIN_LOC_ENG", GeODinHelper.UnitStandard.Metric).Single(c => c.Name == "GEOL_LEG");
             Assert.Equal(10, column.Size);
+        }
+
+        [Fact]
+        public void FixedUnitsTakePrecedenceOverStructureRows()
+        {
+            Data.DataSource.ExecuteNonQuery(Data.DataSource.CreateCommand("INSERT INTO GEODIN_SYS_LOCSTRS (TAB_DESC, FIELD_NAME, FIELD_DEC, FIELD_UNIT) VALUES ('LOCREG', 'XCOORD', 3, 'km_mi@0.6214')"));
+            UnitFormat x = GeODinHelper.GetTableColumnsUnits("GEODIN_LOC_LOCREG", GeODinHelper.UnitStandard.Metric)["XCOORD"];
+            Assert.Equal("m", x.Unit);
+            Assert.Equal(2, x.Decimals);
         }
 
         public void Dispose()

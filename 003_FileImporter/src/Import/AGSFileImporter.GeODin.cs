@@ -50,8 +50,7 @@ namespace File.Importer.Import
 
                 OnMessage(ErrorType.Progress, Resource.geode_import_exporttodb.Replace("[TYPE]", "GeODin"));
 
-                // A new Project carries a generated PRJ_ID, which Store takes for an update; without it Store inserts.
-                Project project = new Project((int)UnitStandard, "P") { PRJ_ID = null, PRJ_NAME = ProjectID };
+                Project project = new Project((int)UnitStandard, "P") { PRJ_NAME = ProjectID };
                 if (!project.Store())
                 {
                     OnError(string.Format("The project '{0}' could not be stored in the GeODin database.", ProjectID), path);

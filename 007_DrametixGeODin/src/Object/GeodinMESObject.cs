@@ -103,11 +103,10 @@ namespace Drametix.GeODin.Object
         /// <param name="reader"></param>
         public void Read(DbDataReader reader)
         {
-            // SMPDATE is converted without a DBNull check, so a NULL date throws.
             SMPID = Convert.ToInt32(reader["SMPID"]);
             INVID = (string)reader["INVID"];
             SMPNAME = (reader["SMPNAME"] != DBNull.Value)? (string)reader["SMPNAME"] : null;
-            SMPDATE = Convert.ToDateTime(reader["SMPDATE"]);
+            SMPDATE = (reader["SMPDATE"] != DBNull.Value) ? Convert.ToDateTime(reader["SMPDATE"]) : (DateTime?)null;
             SMPTIME = (reader["SMPTIME"] != DBNull.Value) ? (string)reader["SMPTIME"] : null;
             INV_TYPE = (string)reader["INV_TYPE"];
             DAT_TYPE = (string)reader["DAT_TYPE"];
