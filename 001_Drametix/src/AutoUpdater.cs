@@ -168,7 +168,8 @@ namespace Drametix
                     if (e.Error.Message.Contains("(407) Proxy")
                         && DialogResult.Cancel == PromptForProxy())
                         return;
-                    UseProxy = true;
+                    if (e.Error.Message.Contains("(407) Proxy"))
+                        UseProxy = true;
                     Update(parentForm, AppCastURL, RunSilent, UseProxy);
                     return;
                 }
@@ -215,11 +216,13 @@ namespace Drametix
             backgroundWorker.ReportProgress(10);
 
             e.Result = false;
+            CurrentVersion = null;
             WebResponse response;
             try
             {
+                // The request, created above, takes the default proxy of that time: give it the proxy too.
                 if (UseProxy)
-                    WebRequest.DefaultWebProxy = ProxySettings;
+                    request.Proxy = WebRequest.DefaultWebProxy = ProxySettings;
                 request.Timeout = 10000;
                 response = request.GetResponse();
             }
@@ -475,6 +478,8 @@ namespace Drametix
                     if (e.Error.Message.Contains("(407) Proxy")
                         && DialogResult.Cancel == PromptForProxy())
                         return;
+                    if (e.Error.Message.Contains("(407) Proxy"))
+                        UseProxy = true;
                     DownloadUpdate();
                 }
             }
@@ -630,7 +635,8 @@ namespace Drametix
 
                 progressDialog.Show(parentForm);
             }
-            WebRequest.DefaultWebProxy = ProxySettings;
+            if (UseProxy)
+                WebRequest.DefaultWebProxy = ProxySettings;
             ApplicationDeployment.CheckForUpdateAsync();
         }
 

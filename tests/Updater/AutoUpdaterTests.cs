@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Deployment.Application;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -13,7 +14,7 @@ using Xunit;
 namespace Tests.Updater
 {
     /// <summary>
-    /// The silent update check (start-up) against an app-cast served on 127.0.0.1.
+    /// The silent update check (start-up): against an app-cast served on 127.0.0.1, and through ClickOnce.
     /// </summary>
     public class AutoUpdaterTests
     {
@@ -43,7 +44,7 @@ namespace Tests.Updater
         /// Runs AutoUpdater.Update silently and returns what its check completed with, once AutoUpdater's
         /// own completion handler has run (it would block here if it opened a window).
         /// </summary>
-        private static RunWorkerCompletedEventArgs CheckSilently(string url)
+        private static RunWorkerCompletedEventArgs CheckSilently(string url, bool useProxy = false)
         {
             var context = new GatedContext();
             var previous = SynchronizationContext.Current;
@@ -53,7 +54,7 @@ namespace Tests.Updater
             SynchronizationContext.SetSynchronizationContext(context);
             try
             {
-                AutoUpdater.Update(null, url, true, false);
+                AutoUpdater.Update(null, url, true, useProxy);
                 var worker = (BackgroundWorker)typeof(AutoUpdater)
                     .GetField("backgroundWorker", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
                 RunWorkerCompletedEventArgs result = null;
@@ -121,6 +122,44 @@ namespace Tests.Updater
 
             var unreachable = CheckSilently(String.Format("http://127.0.0.1:{0}/appcast.xml", FreePort()));
             Assert.IsType<WebException>(unreachable.Error);
+        }
+
+        [Fact]
+        public void ProxyOptionOnSendsTheCheckThroughTheProxy()
+        {
+            IWebProxy previous = WebRequest.DefaultWebProxy;
+            AutoUpdater.ProxySettings = new CustomWebProxy("127.0.0.1", FreePort());
+            try
+            {
+                // Nothing listens on the proxy's port; without the proxy the host name would not resolve.
+                var error = (WebException)CheckSilently("http://updates.invalid/appcast.xml", true).Error;
+                Assert.Equal(WebExceptionStatus.ConnectFailure, error.Status);
+            }
+            finally
+            {
+                AutoUpdater.ProxySettings = null;
+                WebRequest.DefaultWebProxy = previous;
+            }
+        }
+
+        [Fact]
+        public void ClickOnceCheckWithProxyOptionOffKeepsTheDefaultProxy()
+        {
+            IWebProxy previous = WebRequest.DefaultWebProxy;
+            var system = new WebProxy();
+            WebRequest.DefaultWebProxy = system;
+            AutoUpdater.ProxySettings = null;
+            var deployment = (ApplicationDeployment)Activator.CreateInstance(typeof(ApplicationDeployment), true);
+            try
+            {
+                // The stand-in is not network deployed: its check throws once AutoUpdater has started it.
+                Assert.Throws<InvalidDeploymentException>(() => AutoUpdater.Update(null, true, false, deployment));
+                Assert.Same(system, WebRequest.DefaultWebProxy);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = previous;
+            }
         }
     }
 }
