@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Tests.ImportTool
 {
+    [Collection("Windows")]
     public class ProjectTests
     {
         [Fact]

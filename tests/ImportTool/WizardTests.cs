@@ -6,6 +6,13 @@ using Xunit;
 
 namespace Tests.ImportTool
 {
+    /// <summary>
+    /// Tests that open windows run one at a time, apart from the others, in this collection.
+    /// </summary>
+    [CollectionDefinition("Windows", DisableParallelization = true)]
+    public class Windows { }
+
+    [Collection("Windows")]
     public class WizardTests
     {
         private static T Field<T>(WizardForm wizard, string name)
