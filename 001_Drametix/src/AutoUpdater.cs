@@ -165,11 +165,12 @@ namespace Drametix
                 if (XtraMessageBox.Show(e.Error.Message, Resources.Error,
                                                MessageBoxButtons.RetryCancel, MessageBoxIcon.Exclamation) == DialogResult.Retry)
                 {
-                    if (e.Error.Message.Contains("(407) Proxy")
-                        && DialogResult.Cancel == PromptForProxy())
-                        return;
                     if (e.Error.Message.Contains("(407) Proxy"))
+                    {
+                        if (DialogResult.Cancel == PromptForProxy())
+                            return;
                         UseProxy = true;
+                    }
                     Update(parentForm, AppCastURL, RunSilent, UseProxy);
                     return;
                 }
@@ -475,11 +476,12 @@ namespace Drametix
                                                MessageBoxButtons.RetryCancel, MessageBoxIcon.Exclamation)
                     == DialogResult.Retry)
                 {
-                    if (e.Error.Message.Contains("(407) Proxy")
-                        && DialogResult.Cancel == PromptForProxy())
-                        return;
                     if (e.Error.Message.Contains("(407) Proxy"))
+                    {
+                        if (DialogResult.Cancel == PromptForProxy())
+                            return;
                         UseProxy = true;
+                    }
                     DownloadUpdate();
                 }
             }
