@@ -143,6 +143,6 @@ namespace Drametix.Data
         /// Builds the create-table statement from the columns of the given DataTable, so the
         /// table's schema, not its rows, decides the result.
         /// </summary>
-        DbCommand GenerateCreateTableCommand(DataTable dr);
+        DbCommand GenerateCreateTableCommand(DataTable dt);
     }
 }

@@ -22,16 +22,15 @@ namespace Drametix.GeODin
         /// </summary>
         public static string GenerateUniqueProjectId()
         {
-            StringBuilder builder1 = new StringBuilder();
-            Random random1 = new Random();
-            for (int num1 = 0; num1 < 2; num1++)
+            StringBuilder builder = new StringBuilder();
+            Random random = new Random();
+            for (int i = 0; i < 2; i++)
             {
                 // NextDouble is in [0, 1), so 26 * value + 65 floors to 65..90, the codes of 'A'
                 // to 'Z'.
-                char ch1 = Convert.ToChar(Convert.ToInt32(Math.Floor((double)(26.0 * random1.NextDouble()) + 65.0)));
-                builder1.Append(ch1);
+                builder.Append(Convert.ToChar(Convert.ToInt32(Math.Floor(26.0 * random.NextDouble() + 65.0))));
             }
-            return string.Format("{0}{1}", builder1.ToString(), DateTime.Now.ToString("yyMM"));
+            return string.Format("{0}{1}", builder.ToString(), DateTime.Now.ToString("yyMM"));
         }
 
         /// <summary>

@@ -19,10 +19,10 @@ namespace Drametix.GeODin
         /// </summary>
         public string PRJ_ID
         {
-            get { return _prj_iD; }
-            set { _prj_iD = value; }
+            get { return _prj_ID; }
+            set { _prj_ID = value; }
         }
-        private string _prj_iD;
+        private string _prj_ID;
 
 
         /// <summary>

@@ -263,17 +263,17 @@ namespace Drametix.Data.DataProvider
 
       // Brackets and all whitespace are removed before splitting, so "[ID], NAME" becomes {"ID",
       // "NAME"}.
-      string[] values = Regex.Replace(match.Groups[2].Value, @"\[|\]|\s+", "").Split(',');
+      string[] columns = Regex.Replace(match.Groups[2].Value, @"\[|\]|\s+", "").Split(',');
       string values_str = "";
-      for (int i = 0; i < values.Length; i++)
+      for (int i = 0; i < columns.Length; i++)
       {
         // Key columns are left out of SET. The comparison is exact and case-sensitive, so "id"
         // does not match "ID".
-        if (keyColumns.Contains(values[i])) continue;
+        if (keyColumns.Contains(columns[i])) continue;
 
         // Each column binds to a parameter of the same name, for example " NAME=:NAME,". The
         // insert command's parameters must therefore be named after their columns.
-        values_str += string.Format(" {0}=:{0},",values[i]);
+        values_str += string.Format(" {0}=:{0},",columns[i]);
       }
       // Drops the comma after the last assignment. If every column is a key column, the SET list
       // ends up empty.

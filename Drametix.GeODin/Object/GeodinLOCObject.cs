@@ -294,7 +294,7 @@ namespace Drametix.GeODin.Object
                 try
                 {
                     // The row count is not checked. Only an exception counts as failure.
-                    int result = DataSource.ExecuteNonQuery(cmd);
+                    DataSource.ExecuteNonQuery(cmd);
 
                     // LOCID and INVID are assigned only after the insert succeeds, so a failed
                     // insert leaves the object in the unsaved state and it can be retried.

@@ -163,7 +163,7 @@ namespace Drametix.GeODin.Object
             try
             {
                 // Deleting a missing SMPID still returns true, since the row count is not checked.
-                int rowsAffected = DataSource.ExecuteNonQuery(cmd);
+                DataSource.ExecuteNonQuery(cmd);
             }
             catch (Exception ex)
             {
@@ -209,7 +209,7 @@ namespace Drametix.GeODin.Object
 
                 try
                 {
-                    int result = DataSource.ExecuteNonQuery(cmd);
+                    DataSource.ExecuteNonQuery(cmd);
 
                     // SMPID, SMPDATE and SMPTIME are written back only after a successful insert,
                     // so the object reflects what was stored.
@@ -243,7 +243,7 @@ namespace Drametix.GeODin.Object
 
                 try
                 {
-                    int result = DataSource.ExecuteNonQuery(cmd);
+                    DataSource.ExecuteNonQuery(cmd);
                 }
                 catch (Exception ex)
                 {

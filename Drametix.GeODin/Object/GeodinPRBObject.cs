@@ -106,10 +106,10 @@ namespace Drametix.GeODin.Object
             {
                 while (r.Read())
                 {
-                    GeodinPRBObject obj = new GeodinPRBObject();
-                    obj.Read(r);
+                    GeodinPRBObject prbObject = new GeodinPRBObject();
+                    prbObject.Read(r);
 
-                    objectList.Add(obj);
+                    objectList.Add(prbObject);
                 }
             }
 
@@ -131,10 +131,10 @@ namespace Drametix.GeODin.Object
                 // Only the first matching row is used; null when there is none.
                 if (r.Read())
                 {
-                    GeodinPRBObject obj = new GeodinPRBObject();
-                    obj.Read(r);
+                    GeodinPRBObject prbObject = new GeodinPRBObject();
+                    prbObject.Read(r);
 
-                    return obj;
+                    return prbObject;
                 }
             }
 
@@ -160,10 +160,10 @@ namespace Drametix.GeODin.Object
                 // Returns an empty list when the location has no rows.
                 while (r.Read())
                 {
-                    GeodinPRBObject obj = new GeodinPRBObject();
-                    obj.Read(r);
+                    GeodinPRBObject prbObject = new GeodinPRBObject();
+                    prbObject.Read(r);
 
-                    objectList.Add(obj);
+                    objectList.Add(prbObject);
                 }
             }
 
@@ -189,10 +189,10 @@ namespace Drametix.GeODin.Object
                 // Null when no row has this key.
                 if (r.Read())
                 {
-                    GeodinPRBObject obj = new GeodinPRBObject();
-                    obj.Read(r);
+                    GeodinPRBObject prbObject = new GeodinPRBObject();
+                    prbObject.Read(r);
 
-                    return obj;
+                    return prbObject;
                 }
             }
 

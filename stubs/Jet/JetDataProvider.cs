@@ -128,9 +128,9 @@ namespace Jet
         /// <summary>
         /// The create table statement that the Jet provider sends, translated.
         /// </summary>
-        public DbCommand GenerateCreateTableCommand(DataTable dr)
+        public DbCommand GenerateCreateTableCommand(DataTable dt)
         {
-            return CreateCommand(OleDbDataProvider.GetCreateTableCommandText(dr));
+            return CreateCommand(OleDbDataProvider.GetCreateTableCommandText(dt));
         }
 
         /// <summary>
