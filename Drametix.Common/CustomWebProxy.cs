@@ -121,9 +121,7 @@ namespace Drametix
             // Default credentials must be turned off before assigning explicit ones, because
             // WebProxy resets Credentials whenever UseDefaultCredentials is set.
             webProxy.UseDefaultCredentials = false;
-            NetworkCredential cr = new NetworkCredential(username, password);
-
-            webProxy.Credentials = cr;
+            webProxy.Credentials = new NetworkCredential(username, password);
         }
     }
 }

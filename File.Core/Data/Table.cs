@@ -82,9 +82,8 @@ namespace File.Core.Data
 			{
 				// ItemArray is in column order, so each value lines up with the names printed
 				// above.
-				object[] values = row.ItemArray;
-				foreach (object dt in values)
-					value.AppendFormat("| {0} |", dt);
+				foreach (object item in row.ItemArray)
+					value.AppendFormat("| {0} |", item);
 				value.AppendLine();
 			}
 			value.AppendLine(String.Format("---------------------------------------------------------"));
@@ -230,11 +229,11 @@ namespace File.Core.Data
 		{
 			// The rows are selected from a copy because the Rows.Clear call below would detach the
 			// original rows before they were re-added.
-			DataRow[] dr = this.Copy().Select(string.Empty, sortColumns);
+			DataRow[] rows = this.Copy().Select(string.Empty, sortColumns);
 			this.Rows.Clear();
 			// Rows are re-added by value, so the new rows are in the Added state. All is used only
 			// for its loop and always runs to the end.
-			dr.All(drx => { this.Rows.Add(drx.ItemArray); return true; });
+			rows.All(row => { this.Rows.Add(row.ItemArray); return true; });
 		}
 		#endregion
 	}

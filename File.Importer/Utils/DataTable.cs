@@ -22,8 +22,7 @@ namespace File.Importer.Utils
                 .ToArray();
             // The view applies its sort and filter, and passing false keeps duplicate rows. If no
             // column is marked, the table has no columns (the view would copy them all).
-            System.Data.DataTable newTable = columnNames.Length == 0 ? new System.Data.DataTable(sourceTable.TableName) : sourceTable.DefaultView.ToTable(sourceTable.TableName, false, columnNames);
-            return newTable;
+            return columnNames.Length == 0 ? new System.Data.DataTable(sourceTable.TableName) : sourceTable.DefaultView.ToTable(sourceTable.TableName, false, columnNames);
         }
 
         public static List<System.Data.DataTable> FilterColumns(List<System.Data.DataTable> sourceTables)
