@@ -54,7 +54,7 @@ namespace Drametix
 
         internal static string RegistryLocation;
 
-        internal static Version CurrentVersion;
+        internal static Version AvailableVersion;
 
         internal static Version InstalledVersion;
 
@@ -179,8 +179,8 @@ namespace Drametix
             {
                 // ask user if they want to run new downloaded installer
                 // if so shutdown client and run installer
-                var w = new UpdateForm(false);
-                if (DialogResult.OK == w.ShowDialog())
+                var updateForm = new UpdateForm(false);
+                if (DialogResult.OK == updateForm.ShowDialog())
                 {
                     var progressDialog = new ProgressDialog(Resources.Downloading, Resources.downloadingUpdates);
                     try
@@ -217,7 +217,7 @@ namespace Drametix
             backgroundWorker.ReportProgress(10);
 
             e.Result = false;
-            CurrentVersion = null;
+            AvailableVersion = null;
             WebResponse response;
             try
             {
@@ -262,12 +262,11 @@ namespace Drametix
                         var node = item.SelectSingleNode("version");
                         if (node != null)
                         {
-                            var version = node.InnerText;
-                            var appCastVersion = new Version(version);
+                            var appCastVersion = new Version(node.InnerText);
                             if (InstalledVersion.CompareTo(appCastVersion) < 0)
-                                CurrentVersion = appCastVersion;
+                                AvailableVersion = appCastVersion;
                             else
-                                CurrentVersion = null;
+                                AvailableVersion = null;
                         }
                         else
                             continue;
@@ -294,7 +293,7 @@ namespace Drametix
             finally
             {
                 if (appCastStream != null) appCastStream.Close();
-                if (CurrentVersion != null) e.Result = true;
+                if (AvailableVersion != null) e.Result = true;
             }
             
 
@@ -309,7 +308,7 @@ namespace Drametix
 
             var uri = new Uri(DownloadURL);
 
-            DownloadedFilePath = String.Format("{0}{1}\\{2}\\{3}", Path.GetTempPath(), ApplicationTitle, CurrentVersion,
+            DownloadedFilePath = String.Format("{0}{1}\\{2}\\{3}", Path.GetTempPath(), ApplicationTitle, AvailableVersion,
                                                Path.GetFileName(DownloadURL));
 
             var directory = Path.GetDirectoryName(DownloadedFilePath);
@@ -360,9 +359,9 @@ namespace Drametix
                 if (e.Error == null && e.UpdateAvailable)
                 {
                     InstalledVersion = ApplicationDeployment.CurrentVersion;
-                    CurrentVersion = e.AvailableVersion;
-                    var w = new UpdateForm(false);
-                    if (DialogResult.OK == w.ShowDialog(parentForm))
+                    AvailableVersion = e.AvailableVersion;
+                    var updateForm = new UpdateForm(false);
+                    if (DialogResult.OK == updateForm.ShowDialog(parentForm))
                     {
                         UpdateApplication();
                     }
@@ -452,8 +451,7 @@ namespace Drametix
         #region ClickOnce Helpers
         private static DialogResult PromptForProxy()
         {
-            var dialog = new ProxyForm();
-            return dialog.ShowDialog(parentForm);
+            return new ProxyForm().ShowDialog(parentForm);
         }
 
         #endregion

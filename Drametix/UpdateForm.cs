@@ -21,7 +21,7 @@ namespace Drametix
 
             Text = String.IsNullOrEmpty(AutoUpdater.DialogTitle) ? Resources.updateTitle : AutoUpdater.DialogTitle;
             updateLabel.Text = String.Format("A new version of {0} is available.", AutoUpdater.ApplicationTitle);
-            versionLabel.Text = String.Format("Installed version: {0}\nNew version: {1}", AutoUpdater.InstalledVersion, AutoUpdater.CurrentVersion);
+            versionLabel.Text = String.Format("Installed version: {0}\nNew version: {1}", AutoUpdater.InstalledVersion, AutoUpdater.AvailableVersion);
             changeLogLinkLabel.Visible = !String.IsNullOrEmpty(AutoUpdater.ChangeLogURL);
             if (remindLater)
                 cancelButton.Text = "Later";
