@@ -895,16 +895,16 @@ namespace ImportTool
             }
         }
 
-        private void ShowControl(Control c)
+        private void ShowControl(Control control)
         {
             if (InvokeRequired)
             {
                 ShowControlDelegate d = new ShowControlDelegate(ShowControl);
-                Invoke(d, new object[] { c });
+                Invoke(d, new object[] { control });
             }
             else
             {
-                c.Show();
+                control.Show();
             }
         }
 
@@ -951,9 +951,9 @@ namespace ImportTool
             }
             else
             {
-                using (ErrorForm l = new ErrorForm(title, errorMessage, errorDetails, type, Application.Skin, Icon))
+                using (ErrorForm errorForm = new ErrorForm(title, errorMessage, errorDetails, type, Application.Skin, Icon))
                 {
-                    l.ShowDialog(this);
+                    errorForm.ShowDialog(this);
                 }
             }
         }
@@ -991,9 +991,9 @@ namespace ImportTool
 
         private void aboutBarButtonItem_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            AboutBox a = new AboutBox();
-            a.ShowDialog(this);
-            a.Dispose();
+            AboutBox aboutBox = new AboutBox();
+            aboutBox.ShowDialog(this);
+            aboutBox.Dispose();
         }
 
         private void closeBackstageViewButtonItem_ItemClick(object sender, DevExpress.XtraBars.Ribbon.BackstageViewItemEventArgs e)
@@ -1381,12 +1381,11 @@ namespace ImportTool
                     #region Thread
                     workingThread = new Thread(delegate()
                     {
-                        // Only AGS importers take a layer and unit standard. The cast to the
-                        // GeODin unit enum relies on the form's value using the same numbering.
+                        // Only AGS importers take a layer and unit standard.
                         if (project.FileImporter.Type == ImportType.AGS3 || project.FileImporter.Type == ImportType.AGS4)
                         {
                             ((AGSFileImporter)project.FileImporter).LayerStandard = standardForm.SoilClassificationStandard;
-                            ((AGSFileImporter)project.FileImporter).UnitStandard = (GeODinHelper.UnitStandard)standardForm.UnitStandard;
+                            ((AGSFileImporter)project.FileImporter).UnitStandard = standardForm.UnitStandard;
                         }
                         // The dialog is released on the window's thread once its values are read.
                         BeginInvoke(new MethodInvoker(standardForm.Dispose));
@@ -1747,9 +1746,9 @@ namespace ImportTool
 
         private void aboutBackstageViewButtonItem_ItemClick(object sender, DevExpress.XtraBars.Ribbon.BackstageViewItemEventArgs e)
         {
-            AboutBox a = new AboutBox();
-            a.ShowDialog(this); ;
-            a.Dispose();
+            AboutBox aboutBox = new AboutBox();
+            aboutBox.ShowDialog(this); ;
+            aboutBox.Dispose();
         }
 
         private void updateBackstageViewButtonItem_ItemClick(object sender, DevExpress.XtraBars.Ribbon.BackstageViewItemEventArgs e)
@@ -1779,7 +1778,7 @@ namespace ImportTool
         /// Set delegate for logging status messages.
         /// </summary>
         public delegate void StatusLabelDelegate(string progress);
-        public delegate void ShowControlDelegate(Control c);
+        public delegate void ShowControlDelegate(Control control);
         public delegate System.Windows.Forms.DialogResult MessageBoxDelegate(string title, string message, MessageBoxButtons buttons, MessageBoxIcon icon);
         public delegate void ShowAlertDelegate(string title, string message);
         public delegate void ShowErrorDelegate(string title, string errorMessage, string errorDetails, ErrorForm.Type type);

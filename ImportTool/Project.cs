@@ -155,9 +155,9 @@ namespace ImportTool
                 using (System.IO.FileStream fs = new System.IO.FileStream(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     RijndaelManaged rmCrypto = (RijndaelManaged)Rijndael.Create();
-                    ICryptoTransform encryptor = rmCrypto.CreateDecryptor(Key, IV);
+                    ICryptoTransform decryptor = rmCrypto.CreateDecryptor(Key, IV);
                     using (CryptoStream cryptoStream =
-                           new CryptoStream(fs, encryptor, CryptoStreamMode.Read))
+                           new CryptoStream(fs, decryptor, CryptoStreamMode.Read))
                     {
 
                         BinaryFormatter bf = new BinaryFormatter();

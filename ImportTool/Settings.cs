@@ -113,7 +113,7 @@ namespace ImportTool
 
             File.Core.Application.Title = config.Configs["General"].Get("ApplicationTitle", ImportTool.Properties.Resources.application_title);
             File.Core.Application.Description = config.Configs["General"].Get("ApplicationDescription", ImportTool.Properties.Resources.application_description);
-            File.Core.Application.Mode = (ApplicationMode)config.Configs["General"].GetInt("ApplicationMode", 0);
+            File.Core.Application.Mode = (ApplicationMode)config.Configs["General"].GetInt("ApplicationMode", (int)ApplicationMode.Standalone);
             File.Core.Application.Skin = config.Configs["General"].Get("SkinName", "Caramel");
             File.Core.Application.Icon = config.Configs["General"].Get("ApplicationIco", "drametix.ico"); 
             File.Core.Application.WizardAtStartUp = config.Configs["General"].GetBoolean("WizardAtStartUp", false);
@@ -137,22 +137,21 @@ namespace ImportTool
         /// <param name="filePath"></param>
         public static void SaveSettings(string filePath)
         {
-            IniConfigSource tempConfig = CustomConfig;
-            tempConfig.Configs["General"].Set("WizardAtStartUp", File.Core.Application.WizardAtStartUp);
-            tempConfig.Configs["Update"].Set("UpdateAtStartup", File.Core.Application.UpdateSettings.UpdateAtStartUp);
-            tempConfig.Configs["Proxy"].Set("UseProxy", File.Core.Application.ProxySettings.UseProxy);
-            tempConfig.Configs["Proxy"].Set("Url", File.Core.Application.ProxySettings.Url);
-            tempConfig.Configs["Proxy"].Set("Port", File.Core.Application.ProxySettings.Port);
-            tempConfig.Configs["Proxy"].Set("UseCredential", File.Core.Application.ProxySettings.UseCredential);
-            tempConfig.Configs["Proxy"].Set("Username", File.Core.Application.ProxySettings.Username);
-            tempConfig.Configs["Proxy"].Set("Password", File.Core.Application.ProxySettings.Password);
+            CustomConfig.Configs["General"].Set("WizardAtStartUp", File.Core.Application.WizardAtStartUp);
+            CustomConfig.Configs["Update"].Set("UpdateAtStartup", File.Core.Application.UpdateSettings.UpdateAtStartUp);
+            CustomConfig.Configs["Proxy"].Set("UseProxy", File.Core.Application.ProxySettings.UseProxy);
+            CustomConfig.Configs["Proxy"].Set("Url", File.Core.Application.ProxySettings.Url);
+            CustomConfig.Configs["Proxy"].Set("Port", File.Core.Application.ProxySettings.Port);
+            CustomConfig.Configs["Proxy"].Set("UseCredential", File.Core.Application.ProxySettings.UseCredential);
+            CustomConfig.Configs["Proxy"].Set("Username", File.Core.Application.ProxySettings.Username);
+            CustomConfig.Configs["Proxy"].Set("Password", File.Core.Application.ProxySettings.Password);
 
             String savePath = String.Format("{0}\\ImportTool.ini", filePath);
             if (!Directory.Exists(Path.GetDirectoryName(savePath)))
                 Directory.CreateDirectory(Path.GetDirectoryName(savePath));
 
-            tempConfig.Save(savePath);
-            SetApplicationSettings(tempConfig);
+            CustomConfig.Save(savePath);
+            SetApplicationSettings(CustomConfig);
         }
       #endregion
     }

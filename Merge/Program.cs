@@ -89,16 +89,12 @@ namespace Merge
                     Export.FileExportMessage += new Export.FileExportMessageEventHandler(Log);
 
                     // setting global culture environment for all threads (avoid dec point)
-                    var currentThread = Thread.CurrentThread;
                     // Both the shared application setting and this thread get the fixed en-GB
                     // culture, so numbers are parsed and written with a dot as the decimal
                     // separator whatever the machine's regional settings are.
-                    var cultureInfo = File.Core.Application.CurrentCulture = CultureInfo.GetCultureInfo("en-GB");
-                    currentThread.CurrentCulture = cultureInfo;
+                    Thread.CurrentThread.CurrentCulture = File.Core.Application.CurrentCulture = CultureInfo.GetCultureInfo("en-GB");
                     // setting global UI culture environment for all threads (needed for error messages)
-                    var currentThreadUI = Thread.CurrentThread;
-                    var uiCultureInfo = File.Core.Application.CurrentUICulture = CultureInfo.GetCultureInfo("en-GB");
-                    currentThreadUI.CurrentUICulture = uiCultureInfo;
+                    Thread.CurrentThread.CurrentUICulture = File.Core.Application.CurrentUICulture = CultureInfo.GetCultureInfo("en-GB");
 
                     AGS4 importer = new AGS4();
                     Logger.Info("Starting with merge ...");
@@ -115,7 +111,7 @@ namespace Merge
                             Directory.CreateDirectory(Path.GetDirectoryName(outFile));
 
                         Logger.InfoFormat("Exporting to file {0}",outFile);
-                        Export.ExportToAGS(((AGSFileImporter)importer).SourceTables.Values.OfType<DataTable>().ToList(), Path.GetDirectoryName(outFile), Path.GetFileNameWithoutExtension(outFile));
+                        Export.ExportToAGS(importer.SourceTables.Values.OfType<DataTable>().ToList(), Path.GetDirectoryName(outFile), Path.GetFileNameWithoutExtension(outFile));
                     }
                 }
                 catch (Exception ex)

@@ -19,9 +19,9 @@ namespace ImportTool.Controls
             InitializeComponent();
 
             // set icon for invalid values
-            ((DevExpress.XtraEditors.BaseEdit)this.proxyUrlTextEdit).ErrorIconAlignment = ErrorIconAlignment.MiddleRight;
-            ((DevExpress.XtraEditors.BaseEdit)this.proxyUsernameTextEdit).ErrorIconAlignment = ErrorIconAlignment.MiddleRight;
-            ((DevExpress.XtraEditors.BaseEdit)this.proxyPasswordTextEdit).ErrorIconAlignment = ErrorIconAlignment.MiddleRight;
+            this.proxyUrlTextEdit.ErrorIconAlignment = ErrorIconAlignment.MiddleRight;
+            this.proxyUsernameTextEdit.ErrorIconAlignment = ErrorIconAlignment.MiddleRight;
+            this.proxyPasswordTextEdit.ErrorIconAlignment = ErrorIconAlignment.MiddleRight;
             
             this.LoadSettings += new LoadSettingsEventHandler(ProxySettingsControl_LoadSettings);
             this.SaveSettings += new SaveSettingsEventHandler(ProxySettingsControl_SaveSettings);

@@ -43,7 +43,7 @@ namespace ImportTool.Forms
                             {
                                 // The cast holds because the control came straight from this tab
                                 // page's Controls; the dialog stays open on that tab.
-                                xtraTabControl.SelectedTabPage = (DevExpress.XtraTab.XtraTabPage)((baseSettingsControl)control).Parent;
+                                xtraTabControl.SelectedTabPage = (DevExpress.XtraTab.XtraTabPage)control.Parent;
                                 return;
                             }
                         }

@@ -359,9 +359,8 @@ namespace ImportTool.Forms
         {
             openFileDialog.FileName = null;
             importerPage.Tag = false;
-            // Value 2 is AGS 3.1, so it gets the AGS 3 filter; any other value gets the AGS 4
-            // filter.
-            openFileDialog.Filter = (2 == (int)importerRadioGroup.EditValue) ? ImportTool.Properties.Resources.fileBrowser_ags3fileFilter : ImportTool.Properties.Resources.fileBrowser_ags4fileFilter;
+            // AGS 3.1 gets the AGS 3 filter; any other value gets the AGS 4 filter.
+            openFileDialog.Filter = (File.Importer.ImportType.AGS3 == (File.Importer.ImportType)importerRadioGroup.EditValue) ? ImportTool.Properties.Resources.fileBrowser_ags3fileFilter : ImportTool.Properties.Resources.fileBrowser_ags4fileFilter;
 
             if (System.Windows.Forms.DialogResult.OK == openFileDialog.ShowDialog(this))
             {
