@@ -52,7 +52,7 @@ namespace Tests.Drametix
         [Fact]
         public void ProjectFromTheConstructorIsInsertedUnderItsIdThenUpdated()
         {
-            var project = new Project(64, "P") { PRJ_NAME = "New" };
+            var project = new Project((int)GeODinHelper.UnitStandard.US, "P") { PRJ_NAME = "New" };
             string id = project.PRJ_ID;
             Assert.True(project.Store());
             project.PRJ_NAME = "Renamed";
@@ -64,11 +64,11 @@ namespace Tests.Drametix
         public void ReserveSMPIDGivesConsecutiveNumbers()
         {
             // The first reservation finds the register empty.
-            Assert.True(GeODinHelper.ReserveSMPID(0, "X", "BSG", "MES", out GeodinMESObject a));
+            Assert.True(GeODinHelper.ReserveSMPID(0, "X", "BSG", "MES", out GeodinMESObject firstReservation));
             Assert.True(new GeodinMESObject { INVID = "X", SMPNAME = "second", INV_TYPE = "BSG", DAT_TYPE = "MES" }.Store());
-            Assert.True(GeODinHelper.ReserveSMPID(0, "X", "BSG", "MES", out GeodinMESObject b));
-            Assert.Equal(1, a.SMPID);
-            Assert.Equal(3, b.SMPID);
+            Assert.True(GeODinHelper.ReserveSMPID(0, "X", "BSG", "MES", out GeodinMESObject secondReservation));
+            Assert.Equal(1, firstReservation.SMPID);
+            Assert.Equal(3, secondReservation.SMPID);
         }
 
         [Fact]
@@ -99,9 +99,9 @@ namespace Tests.Drametix
         public void FixedUnitsTakePrecedenceOverStructureRows()
         {
             Data.DataSource.ExecuteNonQuery(Data.DataSource.CreateCommand("INSERT INTO GEODIN_SYS_LOCSTRS (TAB_DESC, FIELD_NAME, FIELD_DEC, FIELD_UNIT) VALUES ('LOCREG', 'XCOORD', 3, 'km_mi@0.6214')"));
-            UnitFormat x = GeODinHelper.GetTableColumnsUnits("GEODIN_LOC_LOCREG", GeODinHelper.UnitStandard.Metric)["XCOORD"];
-            Assert.Equal("m", x.Unit);
-            Assert.Equal(2, x.Decimals);
+            UnitFormat xcoordUnit = GeODinHelper.GetTableColumnsUnits("GEODIN_LOC_LOCREG", GeODinHelper.UnitStandard.Metric)["XCOORD"];
+            Assert.Equal("m", xcoordUnit.Unit);
+            Assert.Equal(2, xcoordUnit.Decimals);
         }
 
         public void Dispose()

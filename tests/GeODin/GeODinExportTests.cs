@@ -72,7 +72,7 @@ namespace Tests.GeODin
 
         private static object[][] Values(string db, string sql)
         {
-            return Query(db, sql).Select(x => x.ItemArray.Select(v => v is string || v is DBNull ? v : (object)Convert.ToDouble(v)).ToArray()).ToArray();
+            return Query(db, sql).Select(x => x.ItemArray.Select(v => v is string || v is DBNull ? v : Convert.ToDouble(v)).ToArray()).ToArray();
         }
 
         [Fact]

@@ -82,12 +82,12 @@ namespace Tests.Updater
             {
                 while (listener.IsListening)
                 {
-                    HttpListenerContext request;
-                    try { request = listener.GetContext(); } catch (Exception) { return; }
+                    HttpListenerContext context;
+                    try { context = listener.GetContext(); } catch (Exception) { return; }
                     byte[] body = Encoding.UTF8.GetBytes(appCast);
-                    request.Response.ContentType = "text/xml";
-                    request.Response.OutputStream.Write(body, 0, body.Length);
-                    request.Response.Close();
+                    context.Response.ContentType = "text/xml";
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
                 }
             });
             try

@@ -1,4 +1,4 @@
-// Stand-in for the DevExpress WinForms XtraMessageBox, XtraForm, XtraUserControl and UserLookAndFeel,
+// Stand-in for the DevExpress WinForms XtraMessageBox, XtraForm and XtraUserControl,
 // built on System.Windows.Forms (MessageBox, Form, UserControl).
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
