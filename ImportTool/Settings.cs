@@ -70,12 +70,13 @@ namespace ImportTool
         {
             using (StreamReader sr = new StreamReader(filePath))
             {
-                customConfig = new IniConfigSource(sr);
+                string text = sr.ReadToEnd();
+                customConfig = new IniConfigSource(new StringReader(text));
                 customConfig.ExpandKeyValues();
                 if (isDefault)
                 {
                     // A copy of its own, which SaveSettings does not change.
-                    defaultConfig = new IniConfigSource(new StringReader(System.IO.File.ReadAllText(filePath)));
+                    defaultConfig = new IniConfigSource(new StringReader(text));
                     defaultConfig.ExpandKeyValues();
                     defaultFilePath = filePath;
                 }
